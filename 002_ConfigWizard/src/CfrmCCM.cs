@@ -799,13 +799,12 @@ namespace ConfigWizard
 			}
 		}
 		/// <summary>
-		/// Every type, language or tool change overwrites any name the user typed. "hh" is the
-		/// 12-hour clock with no AM/PM, so 09:05 and 21:05 on the same day both give e.g.
-		/// "CCM_20240101-0905" and the second run hits the exists check.
+		/// Every type, language or tool change overwrites any name the user typed. "HH" is the
+		/// 24-hour clock, so 09:05 and 21:05 on the same day give different names.
 		/// </summary>
 		void CcmToolChanged()
 		{
-			this.edProjName.Text = "CCM_" + DateTime.Now.ToString("yyyyMMdd-hhmm");
+			this.edProjName.Text = "CCM_" + DateTime.Now.ToString("yyyyMMdd-HHmm");
 		}
 
 		private void edProjName_TextChanged(object sender, System.EventArgs e)

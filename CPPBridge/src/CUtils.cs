@@ -1,12 +1,37 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Xml;
 
 namespace CPPBridge
 {
 	public class CUtils
 	{
+		// The VARTYPEs that an item may have.
+		private static readonly VarEnum[] aeSupportedTypes = { VarEnum.VT_BOOL, VarEnum.VT_I1, VarEnum.VT_UI1, VarEnum.VT_I2, VarEnum.VT_UI2, VarEnum.VT_I4,
+		                                                       VarEnum.VT_UI4, VarEnum.VT_R4, VarEnum.VT_R8, VarEnum.VT_CY, VarEnum.VT_DATE, VarEnum.VT_BSTR };
+
+		public static string GetAppMutexName()
+		{
+			return "CCM_ConfigWizard";
+		}
+
+		/// <summary>
+		/// Adds each supported VARTYPE as a boxed int.
+		/// </summary>
+		public static void GetSupportedTypes(List<object> lstTypes)
+		{
+			foreach(VarEnum eType in aeSupportedTypes)
+				lstTypes.Add((int)eType);
+		}
+
+		public static string ConvertVarTypeToString(int nType)
+		{
+			return ((VarEnum)nType).ToString();
+		}
+
 		/// <summary>
 		/// Reads the global options from GlobalOptions.xml beside this assembly, one attribute on
 		/// the document element for each value. A missing file or attribute throws.

@@ -1,0 +1,6 @@
+namespace ConfigWizard
+{
+	public class CfrmCCMShortManual : System.Windows.Forms.Form
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace ConfigWizard
+{
+	public class CfrmFinal : System.Windows.Forms.Form
+	{
+	}
+}
