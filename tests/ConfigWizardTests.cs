@@ -54,27 +54,14 @@ public class ConfigWizardTests : IDisposable
     {
         DateTime before = DateTime.Now;
         List<string> seen = new List<string>();
-        using (Timer timer = new Timer { Interval = 200 })
+        Assert.Empty(MessageBoxes.Close(() => typeof(CProgram).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null), last =>
         {
-            timer.Tick += delegate
-            {
-                Form last = Application.OpenForms[Application.OpenForms.Count - 1];
-                if (last is CfrmCCM)
-                {
-                    Control[] c = last.Controls.Find("edProjName", true);
-                    seen.Add(string.Join("|", c[0].Text, last.Controls.Find("edProjPath", true)[0].Text, last.Icon.Size, ((PictureBox)last.Controls.Find("pictureBox1", true)[0]).Image.Size,
-                             string.Concat(new[] { "rbEXE", "rbVB", "rbVS2010Exp" }.Select(n => ((RadioButton)last.Controls.Find(n, true)[0]).Checked ? "x" : "-"))));
-                    ((Button)last.Controls.Find("btnNext", true)[0]).PerformClick();
-                }
-                else
-                {
-                    seen.Add(last.Text);
-                    last.Close();
-                }
-            };
-            timer.Start();
-            typeof(CProgram).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-        }
+            if (!(last is CfrmCCM))
+                return;
+            seen.Add(string.Join("|", last.Controls.Find("edProjName", true)[0].Text, last.Controls.Find("edProjPath", true)[0].Text, last.Icon.Size, ((PictureBox)last.Controls.Find("pictureBox1", true)[0]).Image.Size,
+                     string.Concat(new[] { "rbEXE", "rbVB", "rbVS2010Exp" }.Select(n => ((RadioButton)last.Controls.Find(n, true)[0]).Checked ? "x" : "-"))));
+            ((Button)last.Controls.Find("btnNext", true)[0]).PerformClick();
+        }));
         string name = seen.Single().Split('|')[0];
         Assert.Contains(name, new[] { ProposedName(before), ProposedName(DateTime.Now) });
         Assert.Equal(string.Join("|", name, Path.Combine(Application.StartupPath, name), "{Width=16, Height=16}", "{Width=40, Height=40}", "xxx"), seen.Single());

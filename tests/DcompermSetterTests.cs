@@ -49,22 +49,15 @@ public class DcompermSetterTests : IDisposable
         return values.SelectMany(v => new[] { "-aa\t" + v + "\t" + action, "-al\t" + v + "\t" + action }).OrderBy(l => l).ToArray();
     }
 
-    [Fact]
-    public void GrantSetsEveryoneForTheFourConfiguredValues()
+    [Theory]
+    [InlineData("", "set\tEveryone\tpermit")]
+    [InlineData("REVOKE", "remove\tEveryone")]
+    public void GrantAndRevokeChangeEveryoneForTheFourConfiguredValues(string args, string action)
     {
         int exitCode;
-        Run("", out exitCode);
+        Run(args, out exitCode);
         Assert.Equal(1, exitCode);
-        Assert.Equal(Expected(Values, "set\tEveryone\tpermit"), Calls());
-    }
-
-    [Fact]
-    public void RevokeRemovesEveryoneFromTheFourConfiguredValues()
-    {
-        int exitCode;
-        Run("REVOKE", out exitCode);
-        Assert.Equal(1, exitCode);
-        Assert.Equal(Expected(Values, "remove\tEveryone"), Calls());
+        Assert.Equal(Expected(Values, action), Calls());
     }
 
     [Fact]

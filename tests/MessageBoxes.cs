@@ -6,9 +6,9 @@ static class MessageBoxes
 {
     /// <summary>
     /// Runs the action and closes each message box that it shows (a Retry/Cancel one answers
-    /// Cancel); returns their captions.
+    /// Cancel); returns their captions. Any other form on top is handed to otherForm.
     /// </summary>
-    public static List<string> Close(Action action)
+    public static List<string> Close(Action action, Action<Form> otherForm = null)
     {
         List<string> captions = new List<string>();
         using (Timer timer = new Timer { Interval = 200 })
@@ -21,6 +21,8 @@ static class MessageBoxes
                     captions.Add(last.Text);
                     last.Close();
                 }
+                else if (otherForm != null)
+                    otherForm(last);
             };
             timer.Start();
             action();

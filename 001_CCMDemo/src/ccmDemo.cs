@@ -180,64 +180,45 @@ namespace CCM_Demo
 		}
 		#endregion
 		/// <summary>
-		/// The trimmed id is written back; an empty one is refused with a message and comes back
-		/// empty.
+		/// Runs one item command on the trimmed id, which is written back, then refreshes the list.
+		/// An empty id is refused with a message.
 		/// </summary>
-		private string GetItemId(string strCaption)
+		private void ItemCommand(string strCaption, Action<string> command)
 		{
-			edItemId.Text = edItemId.Text.Trim();
-			if(edItemId.Text.Length == 0)
-				MessageBox.Show("Please, enter the 'Item ID'.", strCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			return edItemId.Text;
+			try
+			{
+				edItemId.Text = edItemId.Text.Trim();
+				if(edItemId.Text.Length == 0)
+				{
+					MessageBox.Show("Please, enter the 'Item ID'.", strCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return;
+				}
+				command(edItemId.Text);
+				RefreshItems();
+			}
+			catch(Exception e)
+			{
+				MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void btnAdd_Click(object sender, System.EventArgs ea)
 		{
-			try
-			{
-				string itemId = GetItemId("Add");
-				if(itemId.Length == 0)
-					return;
-				server.AddItem(itemId, VarEnum.VT_BSTR, edValue.Text, QualityEnum.OPC_QUALITY_GOOD, true, true, 1000, false);
-				RefreshItems();
-			}
-			catch(Exception e)
-			{
-				MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
+			ItemCommand("Add", itemId => server.AddItem(itemId, VarEnum.VT_BSTR, edValue.Text, QualityEnum.OPC_QUALITY_GOOD, true, true, 1000, false));
 		}
 
 		private void btnUpdate_Click(object sender, System.EventArgs ea)
 		{
-			try
-			{
-				string itemId = GetItemId("Update");
-				if(itemId.Length == 0)
-					return;
-				server.UpdateItem(itemId, edValue.Text);
-				RefreshItems();
-			}
-			catch(Exception e)
-			{
-				MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
+			ItemCommand("Update", itemId => server.UpdateItem(itemId, edValue.Text));
 		}
 
 		private void btnRemove_Click(object sender, System.EventArgs ea)
 		{
-			try
+			ItemCommand("Remove", itemId =>
 			{
-				string itemId = GetItemId("Remove");
-				if(itemId.Length == 0)
-					return;
 				if(!server.RemoveItem(itemId))
 					MessageBox.Show("The server holds no item '" + itemId + "'.", "Remove", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-				RefreshItems();
-			}
-			catch(Exception e)
-			{
-				MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
+			});
 		}
 
 		/// <summary>
