@@ -476,6 +476,8 @@ namespace ConfigWizard
 					processInfo.UseShellExecute = true;
 					process1.StartInfo = processInfo;
 					process1.Start();
+					// Releases the handle to the started program, which keeps running.
+					process1.Dispose();
 				}
 				catch(Exception e)
 				{
