@@ -49,7 +49,7 @@ namespace dcompermSetter {
           RunDcomperm("-al " + QuoteArg(lpszMachineLaunchRestriction) + " remove Everyone");
         }
 
-        // Returns 1 once every helper has been started and 0 if any step threw.
+        // Returns 1 once every helper has succeeded and 0 if any step threw or a helper failed.
         return 1;
       } catch (Exception e) {
         Console.WriteLine(e.ToString());
@@ -83,9 +83,13 @@ namespace dcompermSetter {
       psi.CreateNoWindow = true;
       psi.RedirectStandardError = true;
       p.StartInfo = psi;
-      // Returns as soon as the process starts, without waiting for it to exit or reading its exit
-      // code.
+      // Waits for the helper to exit; one that fails stops the run with what it wrote to its error
+      // stream.
       p.Start();
+      string error = p.StandardError.ReadToEnd();
+      p.WaitForExit();
+      if(p.ExitCode != 0)
+        throw new Exception("dcomperm " + args + " failed: " + error);
     }
   }
 }

@@ -11,8 +11,8 @@ class Program
     {
         string log = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "dcomperm.log");
         string lockFile = log + ".lock";
-        // dcompermSetter starts its calls at once: the lock file, created by one call at a time,
-        // keeps their lines apart.
+        // Calls that run at once (two dcompermSetter runs) keep their lines apart through the lock
+        // file, created by one call at a time.
         while (true)
         {
             try
