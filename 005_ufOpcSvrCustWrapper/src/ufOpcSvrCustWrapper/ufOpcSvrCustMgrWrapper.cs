@@ -30,8 +30,9 @@ namespace ufOpcSvrCustWrapper {
             if (aeCallbackSet)
                 ufServer.SetAECallback(null);
 
-            // Further calls after Dispose throw NullReferenceException because the server
-            // reference is gone.
+            // The flags are cleared with the server reference, so a second Dispose does nothing;
+            // any other call after Dispose throws NullReferenceException.
+            daCallbackSet = aeCallbackSet = false;
             ufServer = null;
         }
 
