@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 public class DcompermSetterTests : IDisposable
@@ -38,9 +37,6 @@ public class DcompermSetterTests : IDisposable
 
     string[] Calls()
     {
-        for (int i = 0; i < 600 && (!File.Exists(log) || File.ReadAllLines(log).Length < 8); i++)
-            Thread.Sleep(100);
-        Thread.Sleep(500);
         return File.ReadAllLines(log).OrderBy(l => l).ToArray();
     }
 
@@ -68,7 +64,6 @@ public class DcompermSetterTests : IDisposable
         string output = Run("", out exitCode);
         Assert.Equal(0, exitCode);
         Assert.Contains("FileNotFoundException", output);
-        Thread.Sleep(1000);
         Assert.False(File.Exists(log));
     }
 
