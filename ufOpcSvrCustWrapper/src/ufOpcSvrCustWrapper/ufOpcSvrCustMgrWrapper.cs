@@ -178,13 +178,11 @@ namespace ufOpcSvrCustWrapper {
         }
 
         public bool SetCondition(OpcCondition condition, bool ackRequired) {
-            // attrValues is cast to object[] for the SAFEARRAY of VARIANT marshalling, so it must
-            // be null or an object[].
             return ufServer.SetCondition(condition.source, condition.conditionName, condition.category, condition.active,
                                          condition.enabled, condition.acked, condition.definition, condition.severity,
                                          condition.description, (UInt16)condition.quality, condition.lastAckTime,
                                          condition.lastActive, condition.lastInactive, condition.acknowledgerId, 
-                                         condition.comment, ackRequired, (object[])condition.attrValues);
+                                         condition.comment, ackRequired, condition.attrValues);
         }
 
         public void SetCondition(string source, string conditionName, bool active, bool ackRequired) {
@@ -192,8 +190,8 @@ namespace ufOpcSvrCustWrapper {
         }
 
         public void UpdateItem(string itemId, object value) {
-            // Without a quality argument the value is published with quality 192.
-            ufServer.SetValue(itemId, value, 192); // 0xC0
+            // Without a quality argument the value is published with good quality.
+            ufServer.SetValue(itemId, value, (int)QualityEnum.OPC_QUALITY_GOOD);
         }
 
         public void UpdateItem(string itemId, object value, QualityEnum quality) {
