@@ -40,27 +40,27 @@ namespace ufOPCSvrCust
         void GetAllConditions([MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] source, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] conditionName, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI4)] out uint[] category, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BOOL)] out bool[] active, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BOOL)] out bool[] enabled, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BOOL)] out bool[] acked, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] definition, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI4)] out uint[] severity, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] description, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI2)] out ushort[] quality, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_DATE)] out DateTime[] lastAckTime, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_DATE)] out DateTime[] lastActive, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_DATE)] out DateTime[] lastInactive, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] acknowledgerId, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] comment);
         [DispId(15)]
         void SetAECallback([In, MarshalAs(UnmanagedType.Interface)] IufAECallback aeCallback);
-        [DispId(0x10)]
+        [DispId(16)]
         void SetConditionActive([In, MarshalAs(UnmanagedType.BStr)] string source, [In, MarshalAs(UnmanagedType.BStr)] string conditionName, [In] bool active, [In] bool ackRequired);
-        [DispId(0x11)]
+        [DispId(17)]
         void SetConditionAttributes([In] uint category, [In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI4)] uint[] attrIds, [In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] string[] attrDescs, [In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I4)] int[] attrTypes);
-        [DispId(0x12)]
+        [DispId(18)]
         void GetConditionAttributes([In] uint category, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_UI4)] out uint[] attrIds, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] attrDescs, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_I4)] out int[] attrTypes);
-        [DispId(0x13)]
+        [DispId(19)]
         void GetConnectedClients(out uint comDaClients, out uint comAeClients, out uint comHdaClients, out uint uaClients);
         [DispId(20)]
         void ClearHdaHistory();
-        [DispId(0x15)]
+        [DispId(21)]
         void AddItemProperty([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint propId, [In, MarshalAs(UnmanagedType.Struct)] object propValue, [In, MarshalAs(UnmanagedType.LPWStr)] string desc);
-        [DispId(0x16)]
+        [DispId(22)]
         void RemoveItemProperty([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint propId);
-        [DispId(0x17)]
+        [DispId(23)]
         void UpdateItemProperty([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint propId, [In, MarshalAs(UnmanagedType.Struct)] object propValue);
-        [DispId(0x18)]
+        [DispId(24)]
         void AddItemHdaAttr([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint attrId, [In, MarshalAs(UnmanagedType.Struct)] object attrValue, [In, MarshalAs(UnmanagedType.LPWStr)] string name, [In, MarshalAs(UnmanagedType.LPWStr)] string desc);
-        [DispId(0x19)]
+        [DispId(25)]
         void RemoveItemHdaAttr([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint attrId);
-        [DispId(0x1a)]
+        [DispId(26)]
         void UpdateItemHdaAttr([In, MarshalAs(UnmanagedType.LPWStr)] string itemID, [In] uint attrId, [In, MarshalAs(UnmanagedType.Struct)] object attrValue);
     }
 }
