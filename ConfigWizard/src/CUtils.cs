@@ -50,7 +50,7 @@ namespace ConfigWizard
             	return string.Format("{0}\n{1}", e.Message, e.StackTrace);
     	}
     
-    	public static string GetMessage2(Exception e)
+    	public static string GetShortMessage(Exception e)
     	{
         	if(e.InnerException != null)
         	    return string.Format("{0}({1})", e.Message, e.InnerException.Message);
