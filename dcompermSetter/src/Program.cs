@@ -74,8 +74,8 @@ namespace dcompermSetter {
 
     private static void RunDcomperm(string args) {
       // The helper is resolved next to this executable, not in the current directory.
-      string assembly = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-      string dcomperm = Path.Combine(assembly, @"dcomperm.exe");
+      string directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+      string dcomperm = Path.Combine(directory, @"dcomperm.exe");
 
       Process p = new Process();
       ProcessStartInfo psi = new ProcessStartInfo(dcomperm, args);
